@@ -1,0 +1,105 @@
+using nordebex.Common.Business.Enum;
+using nordebex.OSS.Business.DTO;
+using nordebex.OSS.Business.DTO.Booking;
+using nordebex.OSS.Business.Mapper;
+using nordebex.OSS.Business.Service.Booking;
+using System;
+using System.IO;
+using System.Web;
+using System.Web.Services;
+using System.Data.SqlClient;
+using System.Data;
+
+namespace InternalAPI
+{
+    /// <summary>
+    /// Summary description for MeldaLia
+    /// </summary>
+    [WebService(Namespace = "http://tempuri.org/")]
+    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+    [System.Web.Script.Services.ScriptService]
+    public class MeldaLia : System.Web.Services.WebService
+    {
+        [WebMethod]
+        public string HelloWorld()
+        {
+            return "Hello World";
+        }
+
+        [WebMethod]
+        [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
+        public string BridebexRegisterNew()
+        {
+            Meldalia.RegnewJson.Rootobject data = new Meldalia.RegnewJson.Rootobject();
+            string postData = string.Empty;
+            HttpContext.Current.Request.InputStream.Position = 0;
+            try
+            {
+                using (var inputStream = new StreamReader(HttpContext.Current.Request.InputStream))
+                {
+                    postData = inputStream.ReadToEnd();
+                }
+                 data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData);
+
+            }
+            catch
+            { }
+            string sup = "";
+            Meldalia.DeviceRegReplay.Rootobject repdeserial = new Meldalia.DeviceRegReplay.Rootobject();
+            var Usertoken = Guid.Parse(HttpContext.Current.Request.Headers["Usertoken"].ToString());
+            string username = HttpContext.Current.Request.Headers["username"].ToString();
+            string firma = HttpContext.Current.Request.Headers["firma"].ToString();
+            if (Tokentjek(Usertoken, HttpContext.Current.Request.Headers["username"]))
+            {
+                string token = Meldalia.Token.GenerateToken(username + "@service.example", "203.0.113.20", username, Meldalia.Token.GenerateKey("<key-password>"));
+                try
+                {
+                    sup = Meldalia.api_bridebex.RegisterNew(data, token, firma);
+
+                    repdeserial = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.DeviceRegReplay.Rootobject>(sup);
+
+                }
+                catch (Exception )
+                {
+                }
+            }
+            System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
+            Context.Response.Clear();
+            Context.Response.ContentType = "application/json";
+            var repser = serializer.Serialize(repdeserial);
+
+            return repser;
+        }
+
+        bool Tokentjek(Guid token, string tek)
+        {
+            if (token.ToString() != "")
+            {
+                using (SqlConnection remoteConn = new SqlConnection("server=db.example,14338; database=RS; user id=<db-user>; password=<db-password>"))
+                {
+                    SqlCommand RESPERC_CMD;
+                    DataSet DSET = new DataSet();
+                    remoteConn.Open();
+                    RESPERC_CMD = new SqlCommand("Select * FROM Bruger WHERE (TokenEndDate > DATEADD(dd, - 1, GETDATE())) AND (Token = @token) AND (Initialer = @initialer)", remoteConn);
+                    RESPERC_CMD.Parameters.AddWithValue("@token", token.ToString());
+                    RESPERC_CMD.Parameters.AddWithValue("@initialer", tek ?? "");
+                    SqlDataAdapter DB = new SqlDataAdapter(RESPERC_CMD);
+                    DB.Fill(DSET, "Bruger");
+
+                    if (DSET.Tables[0].Rows.Count > 0)
+                    {
+                        return true;
+                    }
+                    remoteConn.Close();
+                }
+                return false;
+            }
+            else
+            {
+                return false;
+            }
+
+        } 
+
+        }
+    }

@@ -1,0 +1,51 @@
+using System;
+using System.Text;
+using System.Net;
+using System.IO;
+
+using Newtonsoft.Json;
+
+namespace Meldalia
+{
+    class webreqest
+    {
+
+        public static string webreq(string data, string method, string url, string Autho)
+        {
+
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = method;
+            request.Headers.Add("X-ApiKey", "<api-key>");
+            request.Headers.Add("Authorization", Autho);
+            if (request.Method != "GET")
+            {
+
+                byte[] send = Encoding.UTF8.GetBytes(data.ToString());
+                request.ContentType = "application/json";
+                request.ContentLength = send.Length;
+                var outputstream = request.GetRequestStream();
+                outputstream.Write(send, 0, send.Length);
+                outputstream.Close();
+
+
+            }
+            try
+            {
+                using (var response = request.GetResponse())
+                {
+                    using (StreamReader sr = new StreamReader(response.GetResponseStream()))
+                    {
+                        return sr.ReadToEnd();
+                    }
+                }
+
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+
+
+        }
+    }
+}
