@@ -1,0 +1,8 @@
+namespace nordebex.OSS.Business.Enum
+{
+    public enum BookingStatus
+    {
+        Booked,
+        CancelledByVendor
+    }
+}
