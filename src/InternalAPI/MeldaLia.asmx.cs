@@ -75,7 +75,7 @@ namespace InternalAPI
         {
             if (token.ToString() != "")
             {
-                using (SqlConnection remoteConn = new SqlConnection("server=db.example,14338; database=RS; user id=<db-user>; password=<db-password>"))
+                using (SqlConnection remoteConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["RS"].ConnectionString))
                 {
                     SqlCommand RESPERC_CMD;
                     DataSet DSET = new DataSet();

@@ -1,12 +1,17 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Globalization;
 
 namespace Meldalia
 {
     class api_bridebex
     {
+        private static string BaseUrl
+        {
+            get { return ConfigurationManager.AppSettings["DeviceCareApi"]; }
+        }
 
         private static string CompanyPath(string companyId)
         {
@@ -34,7 +39,7 @@ namespace Meldalia
 
         public static string devicetype(string test, string token)
         {
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", "http://test.devicecare.example/api/devicetype", token);
+            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "devicetype", token);
             return restxt;
         }
 
@@ -71,7 +76,7 @@ namespace Meldalia
         /// </summary>
         public static string status(string test, string token)
         {
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", "http://test.devicecare.example/api/status", token);
+            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "status", token);
             return restxt;
         }
 
@@ -103,7 +108,7 @@ namespace Meldalia
         public static string UsergetListForCompany(string test, string token, string companyId)
         {
             string restxt = "";
-            restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", "http://test.devicecare.example/api/company/" + CompanyPath(companyId) + "/user/getListForCompany", token);
+            restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "company/" + CompanyPath(companyId) + "/user/getListForCompany", token);
             return restxt;
         }
 
@@ -278,7 +283,7 @@ namespace Meldalia
         /// </summary>
         public static string Devicegetlistforcompany(string test, string token, string companyId)
         {
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", "http://test.devicecare.example/api/company/" + CompanyPath(companyId) + "/device/getlistforcompany", token);
+            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "company/" + CompanyPath(companyId) + "/device/getlistforcompany", token);
             return restxt;
         }
 
@@ -366,7 +371,7 @@ namespace Meldalia
         {
            Newtonsoft.Json.JsonSerializerSettings st = new JsonSerializerSettings();
             st.NullValueHandling = NullValueHandling.Ignore;
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test, st), "POST", "http://test.devicecare.example/api/company/" + CompanyPath(companyId) + "/device", token);
+            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test, st), "POST", BaseUrl + "company/" + CompanyPath(companyId) + "/device", token);
             return restxt;
         }
 

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="Booking.asmx.cs" Class="InternalAPI.Booking" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="MeldaLia.asmx.cs" Class="InternalAPI.MeldaLia" %>
