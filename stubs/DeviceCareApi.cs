@@ -22,17 +22,25 @@ static class DeviceCareApi
             string method = context.Request.HttpMethod;
             string path = context.Request.Url!.AbsolutePath.ToLowerInvariant();
             var company = Regex.Match(path, "^/api/company/(-?[0-9]+)/(.+)$");
-            int companyId = company.Success ? int.Parse(company.Groups[1].Value) : 0;
-            JsonNode? answer = (method, company.Success ? company.Groups[2].Value : path) switch
+            JsonNode? answer = null;
+            try
             {
-                ("GET", "/api/devicetype") => data["DeviceTypes"]!.DeepClone(),
-                ("GET", "/api/status") => data["Statuses"]!.DeepClone(),
-                ("GET", "user/getlistforcompany") => new JsonArray(ForCompany(data["Users"]!.AsArray(), companyId).ToArray()),
-                ("POST", "device") => Register(devices, companyId, new StreamReader(context.Request.InputStream).ReadToEnd()),
-                ("GET", "device/getlistforcompany") => new JsonArray(ForCompany(devices, companyId).Select(d => WithDetails(data, d)).ToArray()),
-                _ => null
-            };
-            context.Response.StatusCode = answer == null ? 404 : 200;
+                int companyId = company.Success ? int.Parse(company.Groups[1].Value) : 0;
+                answer = (method, company.Success ? company.Groups[2].Value : path) switch
+                {
+                    ("GET", "/api/devicetype") => data["DeviceTypes"]!.DeepClone(),
+                    ("GET", "/api/status") => data["Statuses"]!.DeepClone(),
+                    ("GET", "user/getlistforcompany") => new JsonArray(ForCompany(data["Users"]!.AsArray(), companyId).ToArray()),
+                    ("POST", "device") => Register(devices, companyId, new StreamReader(context.Request.InputStream).ReadToEnd()),
+                    ("GET", "device/getlistforcompany") => new JsonArray(ForCompany(devices, companyId).Select(d => WithDetails(data, d)).ToArray()),
+                    _ => null
+                };
+                context.Response.StatusCode = answer == null ? 404 : 200;
+            }
+            catch (Exception)
+            {
+                context.Response.StatusCode = 400; // a body that is no JSON device, or a company id that is no int32
+            }
             context.Response.ContentType = "application/json";
             var bytes = Encoding.UTF8.GetBytes(answer?.ToJsonString() ?? "");
             context.Response.OutputStream.Write(bytes);

@@ -42,8 +42,9 @@ static class SqlServer
                 });
             }
         }
-        catch (IOException)
+        catch (Exception)
         {
+            // the client closed the connection, or sent what this stand-in doesn't speak
         }
     }
 
