@@ -16,16 +16,17 @@ static class SqlServer
 
     public static void Run(string dataFile, int port)
     {
+        var bruger = JsonSerializer.Deserialize<List<Bruger>>(File.ReadAllText(dataFile))!;
         var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         while (true)
         {
             var client = listener.AcceptTcpClient();
-            new Thread(() => Serve(client, dataFile)).Start();
+            new Thread(() => Serve(client, bruger)).Start();
         }
     }
 
-    static void Serve(TcpClient client, string dataFile)
+    static void Serve(TcpClient client, List<Bruger> bruger)
     {
         using var stream = client.GetStream();
         try
@@ -37,7 +38,7 @@ static class SqlServer
                 {
                     0x12 => new byte[] { 0x01, 0x00, 0x06, 0x00, 0x01, 0xFF, 0x02 },
                     0x10 => Login(),
-                    0x03 => Query(body, JsonSerializer.Deserialize<List<Bruger>>(File.ReadAllText(dataFile))!),
+                    0x03 => Query(body, bruger),
                     _ => Done(0x00, 0)
                 });
             }
