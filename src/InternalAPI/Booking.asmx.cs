@@ -133,7 +133,7 @@ namespace InternalAPI
 
         private bool checkPassword(AuthHeader Authentication)
         {
-            return (Authentication.Password == "<api-password>");
+            return (Authentication.Password == System.Configuration.ConfigurationManager.AppSettings["ApiPassword"]);
         }
     }
     

@@ -39,19 +39,20 @@ namespace InternalAPI
                 {
                     postData = inputStream.ReadToEnd();
                 }
-                 data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData);
+                 data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData) ?? throw new ArgumentException("The body holds no device.");
 
             }
             catch
-            { }
+            { throw; }
             string sup = "";
             Meldalia.DeviceRegReplay.Rootobject repdeserial = new Meldalia.DeviceRegReplay.Rootobject();
-            var Usertoken = Guid.Parse(HttpContext.Current.Request.Headers["Usertoken"].ToString());
-            string username = HttpContext.Current.Request.Headers["username"].ToString();
-            string firma = HttpContext.Current.Request.Headers["firma"].ToString();
+            Guid Usertoken;
+            Guid.TryParse(HttpContext.Current.Request.Headers["Usertoken"], out Usertoken);
+            string username = HttpContext.Current.Request.Headers["username"];
+            string firma = HttpContext.Current.Request.Headers["firma"];
             if (Tokentjek(Usertoken, HttpContext.Current.Request.Headers["username"]))
             {
-                string token = Meldalia.Token.GenerateToken(username + "@service.example", "203.0.113.20", username, Meldalia.Token.GenerateKey("<key-password>"));
+                string token = Meldalia.Token.GenerateToken(username + "@service.example", "203.0.113.20", username, Meldalia.Token.GenerateKey(System.Configuration.ConfigurationManager.AppSettings["KeyPassword"]));
                 try
                 {
                     sup = Meldalia.api_bridebex.RegisterNew(data, token, firma);
@@ -61,6 +62,7 @@ namespace InternalAPI
                 }
                 catch (Exception )
                 {
+                    throw;
                 }
             }
             System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();

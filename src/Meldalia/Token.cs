@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.Linq;
 using System.Text;
@@ -7,8 +8,8 @@ namespace Meldalia
 {
     class Token
     {
-        static string passwordSecret = "<password-secret>";
-        static string salt = "<salt>";
+        static string passwordSecret = ConfigurationManager.AppSettings["PasswordSecret"];
+        static string salt = ConfigurationManager.AppSettings["Salt"];
 
 
         public static string MD5Hash(string password)

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Text;
 using System.Net;
 using System.IO;
@@ -15,7 +16,7 @@ namespace Meldalia
 
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = method;
-            request.Headers.Add("X-ApiKey", "<api-key>");
+            request.Headers.Add("X-ApiKey", ConfigurationManager.AppSettings["DeviceCareApiKey"]);
             request.Headers.Add("Authorization", Autho);
             if (request.Method != "GET")
             {
@@ -23,9 +24,10 @@ namespace Meldalia
                 byte[] send = Encoding.UTF8.GetBytes(data.ToString());
                 request.ContentType = "application/json";
                 request.ContentLength = send.Length;
-                var outputstream = request.GetRequestStream();
-                outputstream.Write(send, 0, send.Length);
-                outputstream.Close();
+                using (var outputstream = request.GetRequestStream())
+                {
+                    outputstream.Write(send, 0, send.Length);
+                }
 
 
             }
@@ -40,9 +42,9 @@ namespace Meldalia
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                return e.Message;
+                throw;
             }
 
 

@@ -58,12 +58,19 @@ namespace InternalAPI.Tests
         }
 
         [Fact]
-        public void BridebexRegisterNew_gives_the_empty_reply_to_a_failed_token_check_or_a_firma_that_is_no_number()
+        public void BridebexRegisterNew_gives_the_empty_reply_to_a_failed_token_check()
         {
             Assert.Null(Register(ExpiredToken, "XYZ", "30").Id);
             Assert.Null(Register(ValidToken, "XYZ", "30").Id);
-            Assert.Null(Register(ValidToken, "ABC", "thirty").Id);
             Assert.Empty(Devices("30"));
+        }
+
+        [Fact]
+        public void A_failed_registration_is_an_error_and_not_a_reply()
+        {
+            var error = Assert.Throws<WebException>(() => Register(ValidToken, "ABC", "thirty"));
+            Assert.Equal(HttpStatusCode.InternalServerError, ((HttpWebResponse)error.Response).StatusCode);
+            Assert.Throws<WebException>(() => api_bridebex.RegisterNew(null, "token", "10"));
         }
 
         [Fact]
