@@ -37,10 +37,9 @@ namespace Meldalia
         /// }
         /// </summary>
 
-        public static string devicetype(string test, string token)
+        public static string devicetype(string data, string token)
         {
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "devicetype", token);
-            return restxt;
+            return webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(data), "GET", BaseUrl + "devicetype", token);
         }
 
 
@@ -74,10 +73,9 @@ namespace Meldalia
         /// ]
         /// }
         /// </summary>
-        public static string status(string test, string token)
+        public static string status(string data, string token)
         {
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "status", token);
-            return restxt;
+            return webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(data), "GET", BaseUrl + "status", token);
         }
 
 
@@ -105,11 +103,9 @@ namespace Meldalia
         ///]
         /// }
         /// </summary>
-        public static string UsergetListForCompany(string test, string token, string companyId)
+        public static string UsergetListForCompany(string data, string token, string companyId)
         {
-            string restxt = "";
-            restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "company/" + CompanyPath(companyId) + "/user/getListForCompany", token);
-            return restxt;
+            return webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(data), "GET", BaseUrl + "company/" + CompanyPath(companyId) + "/user/getListForCompany", token);
         }
 
 
@@ -281,10 +277,9 @@ namespace Meldalia
         /// ]
         /// }
         /// </summary>
-        public static string Devicegetlistforcompany(string test, string token, string companyId)
+        public static string Devicegetlistforcompany(string data, string token, string companyId)
         {
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test), "GET", BaseUrl + "company/" + CompanyPath(companyId) + "/device/getlistforcompany", token);
-            return restxt;
+            return webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(data), "GET", BaseUrl + "company/" + CompanyPath(companyId) + "/device/getlistforcompany", token);
         }
 
         /// <summary>
@@ -367,12 +362,11 @@ namespace Meldalia
         /// "Modified": date
         /// }
         /// </summary>
-        public static string RegisterNew(RegnewJson.Rootobject test, string token, string companyId)
+        public static string RegisterNew(RegnewJson.Rootobject data, string token, string companyId)
         {
            Newtonsoft.Json.JsonSerializerSettings st = new JsonSerializerSettings();
             st.NullValueHandling = NullValueHandling.Ignore;
-            string restxt = webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(test, st), "POST", BaseUrl + "company/" + CompanyPath(companyId) + "/device", token);
-            return restxt;
+            return webreqest.webreq(Newtonsoft.Json.JsonConvert.SerializeObject(data, st), "POST", BaseUrl + "company/" + CompanyPath(companyId) + "/device", token);
         }
 
 

@@ -21,7 +21,7 @@ namespace Meldalia
             if (request.Method != "GET")
             {
 
-                byte[] send = Encoding.UTF8.GetBytes(data.ToString());
+                byte[] send = Encoding.UTF8.GetBytes(data);
                 request.ContentType = "application/json";
                 request.ContentLength = send.Length;
                 using (var outputstream = request.GetRequestStream())
@@ -31,20 +31,12 @@ namespace Meldalia
 
 
             }
-            try
+            using (var response = request.GetResponse())
             {
-                using (var response = request.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                 {
-                    using (StreamReader sr = new StreamReader(response.GetResponseStream()))
-                    {
-                        return sr.ReadToEnd();
-                    }
+                    return sr.ReadToEnd();
                 }
-
-            }
-            catch (Exception)
-            {
-                throw;
             }
 
 
