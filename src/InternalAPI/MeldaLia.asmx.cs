@@ -33,60 +33,43 @@ namespace InternalAPI
             Meldalia.RegnewJson.Rootobject data = new Meldalia.RegnewJson.Rootobject();
             string postData = string.Empty;
             HttpContext.Current.Request.InputStream.Position = 0;
-            try
+            using (var inputStream = new StreamReader(HttpContext.Current.Request.InputStream))
             {
-                using (var inputStream = new StreamReader(HttpContext.Current.Request.InputStream))
-                {
-                    postData = inputStream.ReadToEnd();
-                }
-                 data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData) ?? throw new ArgumentException("The body holds no device.");
-
+                postData = inputStream.ReadToEnd();
             }
-            catch
-            { throw; }
-            string sup = "";
-            Meldalia.DeviceRegReplay.Rootobject repdeserial = new Meldalia.DeviceRegReplay.Rootobject();
+            data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData) ?? throw new ArgumentException("The body holds no device.");
+            Meldalia.DeviceRegReplay.Rootobject reply = new Meldalia.DeviceRegReplay.Rootobject();
             Guid Usertoken;
             Guid.TryParse(HttpContext.Current.Request.Headers["Usertoken"], out Usertoken);
             string username = HttpContext.Current.Request.Headers["username"];
             string firma = HttpContext.Current.Request.Headers["firma"];
-            if (Tokentjek(Usertoken, HttpContext.Current.Request.Headers["username"]))
+            if (Tokentjek(Usertoken, username))
             {
                 string token = Meldalia.Token.GenerateToken(username + "@service.example", "203.0.113.20", username, Meldalia.Token.GenerateKey(System.Configuration.ConfigurationManager.AppSettings["KeyPassword"]));
-                try
-                {
-                    sup = Meldalia.api_bridebex.RegisterNew(data, token, firma);
+                string replyJson = Meldalia.api_bridebex.RegisterNew(data, token, firma);
 
-                    repdeserial = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.DeviceRegReplay.Rootobject>(sup);
-
-                }
-                catch (Exception )
-                {
-                    throw;
-                }
+                reply = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.DeviceRegReplay.Rootobject>(replyJson);
             }
             System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
             Context.Response.Clear();
             Context.Response.ContentType = "application/json";
-            var repser = serializer.Serialize(repdeserial);
-
-            return repser;
+            return serializer.Serialize(reply);
         }
 
-        bool Tokentjek(Guid token, string tek)
+        bool Tokentjek(Guid token, string username)
         {
             if (token.ToString() != "")
             {
                 using (SqlConnection remoteConn = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["RS"].ConnectionString))
                 {
-                    SqlCommand RESPERC_CMD;
+                    SqlCommand command;
                     DataSet DSET = new DataSet();
                     remoteConn.Open();
-                    RESPERC_CMD = new SqlCommand("Select * FROM Bruger WHERE (TokenEndDate > DATEADD(dd, - 1, GETDATE())) AND (Token = @token) AND (Initialer = @initialer)", remoteConn);
-                    RESPERC_CMD.Parameters.AddWithValue("@token", token.ToString());
-                    RESPERC_CMD.Parameters.AddWithValue("@initialer", tek ?? "");
-                    SqlDataAdapter DB = new SqlDataAdapter(RESPERC_CMD);
-                    DB.Fill(DSET, "Bruger");
+                    command = new SqlCommand("Select * FROM Bruger WHERE (TokenEndDate > DATEADD(dd, - 1, GETDATE())) AND (Token = @token) AND (Initialer = @initialer)", remoteConn);
+                    command.Parameters.AddWithValue("@token", token.ToString());
+                    command.Parameters.AddWithValue("@initialer", username ?? "");
+                    SqlDataAdapter adapter = new SqlDataAdapter(command);
+                    adapter.Fill(DSET, "Bruger");
 
                     if (DSET.Tables[0].Rows.Count > 0)
                     {
