@@ -38,7 +38,7 @@ namespace InternalAPI
                 postData = inputStream.ReadToEnd();
             }
             data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData) ?? throw new ArgumentException("The body holds no device.");
-            Meldalia.DeviceRegReplay.Rootobject reply = new Meldalia.DeviceRegReplay.Rootobject();
+            Meldalia.DeviceRegReply.Rootobject reply = new Meldalia.DeviceRegReply.Rootobject();
             Guid Usertoken;
             Guid.TryParse(HttpContext.Current.Request.Headers["Usertoken"], out Usertoken);
             string username = HttpContext.Current.Request.Headers["username"];
@@ -48,7 +48,7 @@ namespace InternalAPI
                 string token = Meldalia.Token.GenerateToken(username + "@service.example", "203.0.113.20", username, Meldalia.Token.GenerateKey(System.Configuration.ConfigurationManager.AppSettings["KeyPassword"]));
                 string replyJson = Meldalia.api_bridebex.RegisterNew(data, token, firma);
 
-                reply = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.DeviceRegReplay.Rootobject>(replyJson);
+                reply = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.DeviceRegReply.Rootobject>(replyJson);
             }
             System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
             Context.Response.Clear();

@@ -332,7 +332,7 @@ namespace Meldalia
 
     }
 
-    public class DeviceRegReplay
+    public class DeviceRegReply
     {
 
         public class Rootobject

@@ -16,7 +16,7 @@ namespace InternalAPI.Tests
         const string Device = "{\"DeviceTypeId\":2,\"ProgramId\":3,\"StatusId\":1,\"Model\":\"T-100\",\"Imei\":\"356938035643809\","
             + "\"StatusChangeList\":[{\"StatusId\":1,\"UserId\":2,\"ModifiedUserId\":2}]}";
 
-        static DeviceRegReplay.Rootobject Register(string usertoken, string username, string firma)
+        static DeviceRegReply.Rootobject Register(string usertoken, string username, string firma)
         {
             using (var client = new WebClient())
             {
@@ -25,7 +25,7 @@ namespace InternalAPI.Tests
                 client.Headers["username"] = username;
                 client.Headers["firma"] = firma;
                 var reply = JObject.Parse(client.UploadString(Url + "BridebexRegisterNew", Device));
-                return JsonConvert.DeserializeObject<DeviceRegReplay.Rootobject>((string)reply["d"]);
+                return JsonConvert.DeserializeObject<DeviceRegReply.Rootobject>((string)reply["d"]);
             }
         }
 
