@@ -55,8 +55,7 @@ namespace InternalAPI
             {
                 BookingService service = new BookingService();
                 var t = service.GetAllBookingTypes().SingleOrDefault(b => b.Id == type);
-                var result = service.GetAvialableBookingTimes(date, (Department)department, t, false).ToList();
-                return result;
+                return service.GetAvialableBookingTimes(date, (Department)department, t, false).ToList();
             }
             else
                 return null;
