@@ -30,14 +30,13 @@ namespace InternalAPI
         [System.Web.Script.Services.ScriptMethod(ResponseFormat = System.Web.Script.Services.ResponseFormat.Json)]
         public string BridebexRegisterNew()
         {
-            Meldalia.RegnewJson.Rootobject data = new Meldalia.RegnewJson.Rootobject();
             string postData = string.Empty;
             HttpContext.Current.Request.InputStream.Position = 0;
             using (var inputStream = new StreamReader(HttpContext.Current.Request.InputStream))
             {
                 postData = inputStream.ReadToEnd();
             }
-            data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData) ?? throw new ArgumentException("The body holds no device.");
+            Meldalia.RegnewJson.Rootobject data = Newtonsoft.Json.JsonConvert.DeserializeObject<Meldalia.RegnewJson.Rootobject>(postData) ?? throw new ArgumentException("The body holds no device.");
             Meldalia.DeviceRegReply.Rootobject reply = new Meldalia.DeviceRegReply.Rootobject();
             Guid Usertoken;
             Guid.TryParse(HttpContext.Current.Request.Headers["Usertoken"], out Usertoken);
